@@ -7,6 +7,7 @@ public class DoMoveX : MonoBehaviour
     public Direction dir;
     public float startDelay = 0f;
     public float speed;
+    public float distance = 1000f;
     private Transform m_Transform;
     private float posX;
 
@@ -14,10 +15,14 @@ public class DoMoveX : MonoBehaviour
     void Awake()
     {
         m_Transform = transform;
+        posX = m_Transform.position.x;
     }
 
     void OnEnable()
     {
+        // Slides toward dir: Left comes in from distance to the right, any other dir from the left.
+        m_Transform.position = new Vector3(posX + (dir == Direction.Left ? distance : -distance), m_Transform.position.y, m_Transform.position.z);
+        StartCoroutine("Moving");
     }
 
     IEnumerator Moving()

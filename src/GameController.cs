@@ -214,10 +214,9 @@ public class GameController : MonoBehaviour {
 
 	public void ResetCar () {
 
-		// Moves the car one unit along each axis and sets it upright; the stored reset point is
-		// not used here.
-		curCar.transform.position += Vector3.one;
-		curCar.transform.rotation = Quaternion.identity;
+		// Back to the last checkpoint passed (the start before any), facing as that point does.
+		curCar.transform.position = resetPoint.position;
+		curCar.transform.rotation = resetPoint.rotation;
 	}
 	void SetControlType(int type)
 	{

@@ -15,6 +15,7 @@ public class GarageController : MonoBehaviour {
 	private int selCarIndex;
 	private GarageGUIController guiController;
 	private PlayerMoney money;
+	private TuningController tuningController;
 	
 	private int currentColor;
 	private int originColor;
@@ -32,10 +33,11 @@ public class GarageController : MonoBehaviour {
 	private void Start () {
 		selCarIndex = PlayerPrefs.GetInt(Constants.SELECTED_CAR_PREF, 0);
 		curCarIndex = selCarIndex;
+		tuningController = FindObjectOfType<TuningController>();
 		ShowCar(curCarIndex);
-		// Only the Android market gets the coin shop; elsewhere the free-coins button is shown
+		// Only the Google Play market gets the coin shop; elsewhere the free-coins button is shown
 		// instead.
-		if (AdsManager.Instance && AdsManager.Instance.market == Market.Android) {
+		if (AdsManager.Instance && AdsManager.Instance.market == Market.GooglePlay) {
 			shopBtn.SetActive(true);
 			freeBtn.SetActive(false);
 		} else {
@@ -58,6 +60,8 @@ public class GarageController : MonoBehaviour {
 		// is never stored as selected.
 		if (!carList[curCarIndex].GetComponent<CarLocked>().carLocked) {
 			PlayerPrefs.SetInt(Constants.SELECTED_CAR_PREF, selCarIndex);
+			// A locked car has no tuning loaded, so there is nothing to save.
+			tuningController.SaveConfigByExit();
 		}
 		Application.LoadLevel(Constants.MENU_SCENE);
 	}
@@ -91,6 +95,11 @@ public class GarageController : MonoBehaviour {
 	}
 
 	public void OnBtnBuyPart() {
+		if (money.GetMoney() >= tuningController.GetCurrentPartPrice()) {
+			guiController.dialogBuyingPart.SetActive(true);
+		} else {
+			guiController.ShowDialogNoMoney();
+		}
 	}
 
 	public void FreeCoinsReward() {
@@ -138,6 +147,8 @@ public class GarageController : MonoBehaviour {
 		} else {
 			guiController.skinPanel.SetActive(false);
 		}
+		// Saves the tuning of the car shown before and loads this one's.
+		tuningController.SetCurrentCarGarage(GetCarTransform());
 	}
 	
 	private void CheckCarLock() {
@@ -168,6 +179,8 @@ public class GarageController : MonoBehaviour {
 	}
 
 	public void PlayerBuyPart() {
+		money.AddMoney(-tuningController.GetCurrentPartPrice(), false);
+		tuningController.PlayerBuyPart();
 	}
 
 	public Transform GetCarTransform() {

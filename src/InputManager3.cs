@@ -93,8 +93,19 @@ public class InputManager3 : MonoBehaviour
         }        
     }
     
+    /// <summary>
+    /// Handler of the control-selection buttons. The SendMessage also reaches SetControlType()
+    /// here again, which only repeats the same settings.
+    /// </summary>
+    public void OnBtnControlType(int type)
+    {
+        ControlType = type;
+        SendMessage("SetControlType", type);
+    }
+    
     void EnableManualTransmission()
     {
+        transmissionGui.SetActive(manualTransmission);
     }
     
     void Update()

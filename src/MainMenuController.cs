@@ -97,6 +97,16 @@ public class MainMenuController : MonoBehaviour
         Application.LoadLevel(Constants.LOAD_SCENE);
     } 
     
+    /// <summary>
+    /// Level sends this with its own object; its levelName is the scene the loading scene opens.
+    /// </summary>
+    public void OnBtnLevelPressed(GameObject level)
+    {
+        PlayerPrefs.SetString(Constants.SCENE_TO_LOAD_PREF, level.GetComponent<Level>().levelName);
+        
+        Application.LoadLevel(Constants.LOAD_SCENE);
+    }
+    
     public void OnBtnExit()
     {
         exitDlg.SetActive(true); 
@@ -109,6 +119,7 @@ public class MainMenuController : MonoBehaviour
     
     public void OnBtnFreeRide()
     {
+        OnBtnPlay();
     }
     
     public void OnBtnJoin()

@@ -62,7 +62,7 @@ public class MissionPoint : MonoBehaviour
     {
         if(other.GetType() != typeof(MeshCollider)
             || !other.transform.root.CompareTag(Constants.PLAYER_TAG)
-            || gameCtrl.gamestate != GameState.Initial)
+            || gameCtrl.gamestate != Gamestate.FreeRide)
         {
             return;
         }

@@ -470,6 +470,7 @@ public class TuningController : MonoBehaviour
 				if (part.carPartIndex == curPartIndex) 
 				{
 					part.unlocked = true;
+					category.installedPartIndex = curPartIndex;
 					
 					partsCell[curPartIndex].GetChild(0).GetComponent<UnityEngine.UI.Image>().enabled = false;
 					partsCell[curPartIndex].GetComponent<UnityEngine.UI.Image>().color = colorSelectedUnlocked;

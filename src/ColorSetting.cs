@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Body paint for a car: simpleCarMat tinted with carColor, starting from the saved palette index.
 /// </summary>
-public class ColorSetting2 : MonoBehaviour
+public class ColorSetting : MonoBehaviour
 {
 	public Material simpleCarMat;
 	public Material taxiCarMat;
@@ -22,7 +22,7 @@ public class ColorSetting2 : MonoBehaviour
 
 	private int newColor;
 	private int oldColor;
-	private bool firstPaint;
+	private bool firstPaint = true;
 
 	void Awake()
 	{
@@ -31,7 +31,7 @@ public class ColorSetting2 : MonoBehaviour
 		carColor = carColors[rndColorIndex];
 	}
 
-	void Start()
+	protected virtual void Start()
 	{
 		SetColorButtons();
 	}
@@ -68,7 +68,7 @@ public class ColorSetting2 : MonoBehaviour
 	/// <summary>
 	/// Paints first, then stores num under the same key Awake reads back.
 	/// </summary>
-	public void SetColor (int num) 
+	public virtual void SetColor (int num) 
 	{
 		carColor = carColors[num];
 		PaintCar();
@@ -76,7 +76,8 @@ public class ColorSetting2 : MonoBehaviour
 	}
 
 	public void SetMaterial(Material mat)
-	{ 
+	{
+		body.material = mat;
 	}
 
 	public void SetPoliceMaterial()
@@ -103,10 +104,16 @@ public class ColorSetting2 : MonoBehaviour
 		body.material.SetColor("_Color", carColor);
 	}
 
+	/// <summary>
+	/// Skin 0 keeps its own material on the body and takes carColor as its tint.
+	/// </summary>
+	public void SetSkinColor()
+	{
+		body.material.SetColor("_Color", carColor);
+	}
+
 	public void SetColor()
 	{
-		firstPaint = true;
-		
 		oldColor = newColor;
 		newColor = Random.Range(0, carColors.Length);
 		

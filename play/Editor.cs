@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// What the Unity editor does for a scene: makes GameObjects with components and inspector values,
+/// and wires each button's OnClick list. Scene builders call these.
+/// </summary>
+public static class Editor
+{
+	/// <summary>OnClick lists that pass a value (click NAME ARG).</summary>
+	public static readonly Dictionary<Button, Action<string>> ValueClicks = new Dictionary<Button, Action<string>>();
+	/// <summary>Held controls (press / release NAME [ARG]).</summary>
+	public static readonly Dictionary<GameObject, Action<bool, string>> Holds = new Dictionary<GameObject, Action<bool, string>>();
+
+	static Editor()
+	{
+		Engine.Resetting += () => { ValueClicks.Clear(); Holds.Clear(); };
+	}
+
+	public static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
+	{
+		GameObject go = new GameObject(name);
+		if (parent) go.transform.SetParent(parent, false);
+		go.transform.localPosition = new Vector3(x, y, z);
+		return go;
+	}
+
+	public static GameObject Ui(string name, Transform parent, bool active = true)
+	{
+		GameObject go = new GameObject(name, typeof(RectTransform));
+		if (parent) go.transform.SetParent(parent, false);
+		go.SetActive(active);
+		return go;
+	}
+
+	public static T Add<T>(GameObject go, Action<T> set = null) where T : Component
+	{
+		T c = go.AddComponent<T>();
+		if (set != null) set(c);
+		return c;
+	}
+
+	public static Text Label(string name, Transform parent, string text = "", bool active = true)
+	{
+		Text t = Ui(name, parent, active).AddComponent<Text>();
+		t.text = text;
+		return t;
+	}
+
+	public static Image Picture(string name, Transform parent, bool active = true)
+	{
+		return Ui(name, parent, active).AddComponent<Image>();
+	}
+
+	public static Button Button(string name, Transform parent, UnityAction onClick, bool active = true)
+	{
+		Button b = Picture(name, parent, active).gameObject.AddComponent<Button>();
+		if (onClick != null) b.onClick.AddListener(onClick);
+		return b;
+	}
+
+	/// <summary>A button whose OnClick passes a value; `click NAME ARG` gives the value.</summary>
+	public static Button ValueButton(string name, Transform parent, Action<int> onClick, bool active = true)
+	{
+		Button b = Button(name, parent, null, active);
+		ValueClicks[b] = arg => onClick(int.Parse(arg));
+		return b;
+	}
+
+	/// <summary>A button with a lock overlay as child 0 (the garage's shop buttons).</summary>
+	public static Button LockedButton(string name, Transform parent, UnityAction onClick)
+	{
+		Button b = Button(name, parent, onClick);
+		Picture("Lock", b.transform);
+		return b;
+	}
+
+	public static Toggle Toggle(string name, Transform parent, bool isOn, UnityAction<bool> onChange = null)
+	{
+		Toggle t = Ui(name, parent).AddComponent<Toggle>();
+		t.isOn = isOn;
+		if (onChange != null) t.onValueChanged.AddListener(onChange);
+		return t;
+	}
+
+	/// <summary>A control the player holds down (its pointer-down / pointer-up triggers).</summary>
+	public static GameObject Hold(string name, Transform parent, Action<bool, string> handler)
+	{
+		GameObject go = Picture(name, parent).gameObject;
+		Holds[go] = handler;
+		return go;
+	}
+
+	public static Material Paint(string name, Color color)
+	{
+		Material m = new Material(name);
+		m.color = color;
+		return m;
+	}
+
+	public static MeshRenderer Mesh(string name, Transform parent, Material material, bool active = true)
+	{
+		GameObject go = Obj(name, parent);
+		go.SetActive(active);
+		go.AddComponent<MeshFilter>();
+		MeshRenderer r = go.AddComponent<MeshRenderer>();
+		r.sharedMaterial = material;
+		return r;
+	}
+
+	public static T Trigger<T>(GameObject go, float radius) where T : Collider
+	{
+		T c = go.AddComponent<T>();
+		c.isTrigger = true;
+		c.radius = radius;
+		return c;
+	}
+
+	/// <summary>Takes a built object out of the scene as a prefab, registered for Resources.Load under path when given.</summary>
+	public static GameObject Prefab(GameObject go, string path = null)
+	{
+		Engine.MakePrefab(go);
+		if (path != null) Resources.Register(path, go);
+		return go;
+	}
+}

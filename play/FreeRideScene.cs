@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class FreeRideScene
+{
+	public static void Build()
+	{
+	}
+}
