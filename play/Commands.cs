@@ -99,7 +99,7 @@ public static class Commands
 	static void Drive(string name)
 	{
 		Transform car = DrivenCar();
-		GameObject place = FindActive(name ?? "");
+		GameObject place = FindActive(name ?? "") ?? FindActive(name + "(Clone)");
 		if (!car || !place) { Engine.Print(!car ? "no car to drive" : "no place " + name); return; }
 		car.position = place.transform.position;
 		Rigidbody body = car.GetComponent<Rigidbody>();
@@ -163,6 +163,8 @@ public static class Commands
 		if (stuffs && stuffs.isDamagedCar) sb.Append(" (damaged)");
 		Rigidbody body = car.GetComponent<Rigidbody>();
 		if (body && body.isKinematic) sb.Append(" (held)");
+		InputManager3 input = UnityEngine.Object.FindObjectOfType<InputManager3>();
+		if (input) sb.Append("\n  input: steer " + input.Steer.ToString("0.00", CultureInfo.InvariantCulture) + (input.Accelerate ? ", gas" : "") + (input.Brake ? ", brake" : "") + ", gear " + input.TransmissionInput);
 		foreach (Transform child in car) if (child.gameObject.activeSelf) Part(child, 1, sb);
 		return sb.ToString();
 	}

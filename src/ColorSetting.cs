@@ -28,6 +28,8 @@ public class ColorSetting : MonoBehaviour
 	{
 		int rndColorIndex = PlayerPrefs.GetInt(Constants.CAR_COLOR_PREF, 0);
 		rndColorIndex = Mathf.Clamp(rndColorIndex, 0 , carColors.Length);
+		// Colour 0 is always marked owned.
+		PlayerPrefs.SetInt("Color" + 0, 3);
 		carColor = carColors[rndColorIndex];
 	}
 

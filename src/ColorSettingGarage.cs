@@ -64,6 +64,7 @@ public class ColorSettingGarage : ColorSetting
 	/// </summary>
 	public override void SetColor (int num) 
 	{
+		int savedColor = PlayerPrefs.GetInt(Constants.CAR_COLOR_PREF, 0);
 		base.SetColor(num);
 		
 		if(PlayerPrefs.GetInt("Color" + num, 0) == 3)
@@ -73,6 +74,7 @@ public class ColorSettingGarage : ColorSetting
 		}
 		else
 		{
+			PlayerPrefs.SetInt(Constants.CAR_COLOR_PREF, savedColor);
 			garageGUIController.dialogBuyingColor.SetActive(true);
 			garageGUIController.SetPrice(t_Button[num].price);
 			garageGUIController.priceLbl.SetActive(true);

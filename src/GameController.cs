@@ -113,7 +113,7 @@ public class GameController : MonoBehaviour {
 			{
 				rewardForCheckpoint+=250;
 			}
-			else if(rewardForCheckpoint>=2500)
+			if(rewardForCheckpoint>=2500)
 			{
 				rewardForCheckpoint = 2500;
 			}
@@ -128,13 +128,14 @@ public class GameController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sets isGameOver so later checkpoints and Escape pauses are ignored; in free ride the saved
-	/// level stays the same.
+	/// Sets isGameOver so later checkpoints and Escape pauses are ignored, and stops the timer so
+	/// no time-out follows the win; in free ride the saved level stays the same.
 	/// </summary>
 	public void FinishLineTriggered (string msg) {
 		if(timerStarted) {
 			DisplayCpCounter(msg);
 			isGameOver = true;
+			timer.enabled = false;
 			if (!isFreeRide)
 			{
 				SaveLevel();

@@ -46,6 +46,7 @@ public class GarageController : MonoBehaviour {
 		}
 		currentRims = PlayerPrefs.GetInt(Constants.CAR_RIMS_PREF, 0);
 		currentColor = PlayerPrefs.GetInt(Constants.CAR_COLOR_PREF, 0);
+		currentSkin = PlayerPrefs.GetInt(Constants.CAR_SKIN_PREF, 0);
 	}
 	
 	// Update is called once per frame

@@ -110,7 +110,7 @@ public class TuningController : MonoBehaviour
 	{
 		if(initComplete)
 		{
-			SaveConfig();
+			SaveConfigByExit();
 		}
 		
 		Transform tuningComponent = null;
@@ -120,6 +120,7 @@ public class TuningController : MonoBehaviour
 		currentCar = car;
 
 		initComplete = false;
+		curCategoryIndex = -1;
 		
 		foreach (Transform child in currentCar)
 		{

@@ -166,6 +166,8 @@ namespace UnityEngine
 		internal static void ActiveChanged(GameObject go, bool nowActive)
 		{
 			if (go.isPrefab) return;
+			// As Unity: a collider turned off loses its contacts without OnTriggerExit; back on, it meets them anew.
+			if (!nowActive) contacts.RemoveWhere(p => !p.Item1.gameObject.activeInHierarchy || !p.Item2.gameObject.activeInHierarchy);
 			List<MonoBehaviour> affected = new List<MonoBehaviour>();
 			Subtree(go.transform, affected);
 			foreach (MonoBehaviour mb in affected)
@@ -509,11 +511,12 @@ namespace UnityEngine
 					if (trigger.transform.root != body.transform.root &&
 						Vector3.Distance(trigger.transform.position, body.transform.position) <= trigger.radius + body.radius)
 						now.Add((trigger, body));
-			foreach ((Collider, Collider) pair in now)
-				Touch(pair, contacts.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
-			foreach ((Collider, Collider) pair in contacts)
-				if (!now.Contains(pair) && Alive(pair.Item1) && Alive(pair.Item2)) Touch(pair, "OnTriggerExit");
+			HashSet<(Collider, Collider)> before = contacts;
 			contacts = now;
+			foreach ((Collider, Collider) pair in now.ToList())
+				Touch(pair, before.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+			foreach ((Collider, Collider) pair in before)
+				if (!now.Contains(pair) && Alive(pair.Item1) && Alive(pair.Item2)) Touch(pair, "OnTriggerExit");
 		}
 
 		static bool Alive(Collider c) { return !c.destroyed && c.enabled && c.gameObject.activeInHierarchy; }
