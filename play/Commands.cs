@@ -20,6 +20,7 @@ public static class Commands
 		Engine.Reset();
 		Scenes.RegisterAll(market);
 		Engine.LoadScene(Constants.INIT_SCENE);
+		Engine.Wait(2 * Engine.FrameTime);
 	}
 
 	/// <summary>Runs one command line; false when the game should end.</summary>
@@ -54,7 +55,10 @@ public static class Commands
 			case "crash": Crash(); break;
 			default: Engine.Print(Help); return true;
 		}
+		int loads = Engine.SceneLoads;
 		Engine.Step();
+		// A scene loaded at the end of that frame gets its first frame (Start) before the next command.
+		if (Engine.SceneLoads != loads) Engine.Step();
 		return !Engine.QuitRequested;
 	}
 
@@ -169,17 +173,23 @@ public static class Commands
 		return sb.ToString();
 	}
 
+	// An active part with its material, or its active parts; the tuning shop's part entries are not parts.
 	static void Part(Transform t, int depth, StringBuilder sb)
 	{
-		sb.Append('\n').Append(' ', depth * 2).Append(t.name);
+		if (t.GetComponent<CommonPart>()) return;
+		StringBuilder own = new StringBuilder();
+		foreach (Transform child in t) if (child.gameObject.activeSelf) Part(child, depth + 1, own);
 		Renderer r = t.GetComponent<Renderer>();
-		if (r && r.enabled && r.sharedMaterial != null)
+		bool painted = r && r.enabled && r.sharedMaterial != null;
+		if (!painted && own.Length == 0 && t.childCount > 0) return;
+		sb.Append('\n').Append(' ', depth * 2).Append(t.name);
+		if (painted)
 		{
 			Material m = r.sharedMaterial;
 			Color32 c = m.color;
 			sb.Append(": ").Append(m.name).Append(" #").Append(c.r.ToString("X2") + c.g.ToString("X2") + c.b.ToString("X2"));
 			if (m.mainTexture) sb.Append(" texture ").Append(m.mainTexture.name);
 		}
-		foreach (Transform child in t) if (child.gameObject.activeSelf) Part(child, depth + 1, sb);
+		sb.Append(own);
 	}
 }

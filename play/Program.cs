@@ -18,7 +18,6 @@ public static class Program
 		}
 		Engine.Print("market: " + market + "\n" + Commands.Help);
 		Commands.Start(market);
-		Engine.Step();
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 		{

@@ -23,6 +23,7 @@ public class GUIController : MonoBehaviour
     public GameObject toggleAbsGO, toggleTcGO, toggleEspGO;
 
     private Text messagesTxt, cpCounterTxt, moneyTxt, timerTxt;
+    private Color moneyColor;
     private Toggle toggleConfig;
     private Toggle toggleAbs, toggleTc, toggleEsp;
     private GameObject controlGUICurrent;
@@ -35,6 +36,7 @@ public class GUIController : MonoBehaviour
         messagesTxt = messages.GetComponent<Text>();
         cpCounterTxt = cpCounter.GetComponent<Text>();
         moneyTxt = money.GetComponent<Text>();
+        moneyColor = moneyTxt.color;
         timerTxt = timer.GetComponent<Text>();
         toggleConfig = toggleConfigGO.GetComponent<Toggle>();
         toggleAbs = toggleAbsGO.GetComponent<Toggle>();
@@ -164,10 +166,10 @@ public class GUIController : MonoBehaviour
 
     IEnumerator ChangeColor(Color clr)
     {
-        Color tmpColor = moneyTxt.color;
+        // Back to the label's own colour, not to a flash still showing.
         moneyTxt.color = clr;
         yield return new WaitForSeconds(1f);
-        moneyTxt.color = tmpColor;
+        moneyTxt.color = moneyColor;
     }
 
     public void OnToggleConfig()

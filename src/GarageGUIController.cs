@@ -28,6 +28,11 @@ public class GarageGUIController : MonoBehaviour {
 	public Text moneyTxt;
 
 	private string prefacePrice = "price : ";
+	private Color moneyColor;
+
+	void Awake() {
+		moneyColor = moneyTxt.color;
+	}
 
 	/// <summary>
 	/// The select label is always hidden here; price, buy button and lock icon follow the lock
@@ -66,7 +71,7 @@ public class GarageGUIController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The label takes the given colour for one second, then goes back to the colour it had before.
+	/// The label takes the given colour for one second, then goes back to its own colour.
 	/// </summary>
 	public void ShowMoney(string message, Color clr) {
 		moneyTxt.text = message;
@@ -74,10 +79,9 @@ public class GarageGUIController : MonoBehaviour {
 	}
 
 	private IEnumerator ChangeColor(Color clr) {
-		Color tmpColor = moneyTxt.color;
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1);
-		moneyTxt.color = tmpColor;
+		moneyTxt.color = moneyColor;
 	}
 
 	public void ShowPartPrice(string price) {

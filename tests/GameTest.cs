@@ -23,11 +23,10 @@ public abstract class GameTest : IDisposable
 		Scenes.RegisterAll(Market.GooglePlay);
 	}
 
-	/// <summary>Starts as the player does: init for the market, then its first frame opens the menu.</summary>
+	/// <summary>Starts as the player does: init for the market, which opens the menu.</summary>
 	protected void Start(Market market = Market.GooglePlay)
 	{
 		Commands.Start(market);
-		Engine.Step();
 	}
 
 	/// <summary>Runs the player's commands, one a line.</summary>

@@ -79,6 +79,7 @@ public class RaceTests : GameTest
 		Run("wait 1");
 		Assert.Contains("GameOverPanel:\n      [Menu]", Screen);
 		Assert.DoesNotContain("Restart", Screen);
+		Assert.Contains("Money: \"3325\"\n", Screen);
 		Run("wait 120");
 		Assert.DoesNotContain("Time  is  out", Screen);
 		Run("key Escape");

@@ -19,6 +19,8 @@ namespace UnityEngine
 		/// <summary>Errors logged this run (Debug.LogError, exceptions in scripts, missing receivers).</summary>
 		public static readonly List<string> Errors = new List<string>();
 		public static bool QuitRequested;
+		/// <summary>How many scenes have loaded.</summary>
+		public static int SceneLoads { get; private set; }
 		/// <summary>Raised each frame after Update, Invoke and coroutines: tweens advance here.</summary>
 		public static event Action Ticked;
 		/// <summary>Raised by Reset: the stand-ins clear their static state.</summary>
@@ -46,6 +48,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.Where(g => g.transform.parent == null && !g.persistent).ToList())
 				DestroyNow(go);
 			Application.loadedLevelName = name;
+			SceneLoads++;
 			Print("[scene] " + name);
 			building = true;
 			try { scenes[name](); }
