@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -92,6 +93,19 @@ public static class Editor
 		GameObject go = Picture(name, parent).gameObject;
 		Holds[go] = handler;
 		return go;
+	}
+
+	/// <summary>The on-screen steering wheel: `press NAME DEGREES` grabs its top and turns it that far clockwise.</summary>
+	public static RectTransform Wheel(string name, Transform parent, SteeringWheel wheel)
+	{
+		return (RectTransform)Hold(name, parent, (down, arg) =>
+		{
+			if (!down) { wheel.OnPointerUp(new PointerEventData()); return; }
+			Vector2 c = wheel.wheel.position;
+			float a = (90 - float.Parse(arg ?? "0", System.Globalization.CultureInfo.InvariantCulture)) * Mathf.Deg2Rad;
+			wheel.OnPointerDown(new PointerEventData { position = c + new Vector2(0, 100) });
+			wheel.OnDrag(new PointerEventData { position = c + new Vector2((float)System.Math.Cos(a), (float)System.Math.Sin(a)) * 100 });
+		}).transform;
 	}
 
 	public static Material Paint(string name, Color color)

@@ -93,15 +93,7 @@ public static class FreeRideScene
 		}
 		Hold("Left", gui.controlGUI2.transform, (down, arg) => input.LeftSteerBtn = down);
 		Hold("Right", gui.controlGUI2.transform, (down, arg) => input.RightSteerBtn = down);
-		wheel.wheel = (RectTransform)Hold("SteeringWheel", gui.controlGUI3.transform, (down, arg) =>
-		{
-			// press SteeringWheel DEGREES: grab the top of the wheel and turn it that far clockwise.
-			Vector2 c = wheel.wheel.position;
-			float a = (90 - float.Parse(arg ?? "0", System.Globalization.CultureInfo.InvariantCulture)) * Mathf.Deg2Rad;
-			if (!down) { wheel.OnPointerUp(new PointerEventData()); return; }
-			wheel.OnPointerDown(new PointerEventData { position = c + new Vector2(0, 100) });
-			wheel.OnDrag(new PointerEventData { position = c + new Vector2((float)Math.Cos(a), (float)Math.Sin(a)) * 100 });
-		}).transform;
+		wheel.wheel = Wheel("SteeringWheel", gui.controlGUI3.transform, wheel);
 
 		gui.pauseGui = Ui("PauseMenu", ui, false);
 		Button("Continue", gui.pauseGui.transform, game.OnBtnContinue);

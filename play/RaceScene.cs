@@ -87,15 +87,7 @@ public static class RaceScene
 		Editor.Hold("Left", gui.controlGUI2.transform, (down, arg) => input.LeftSteerBtn = down);
 		Editor.Hold("Right", gui.controlGUI2.transform, (down, arg) => input.RightSteerBtn = down);
 		gui.controlGUI3 = Editor.Ui("WheelControls", canvas, false);
-		wheel.wheel = (RectTransform)Editor.Hold("SteeringWheel", gui.controlGUI3.transform, (down, arg) =>
-		{
-			// press SteeringWheel DEGREES: grab the top of the wheel and turn it that far clockwise.
-			Vector2 c = wheel.wheel.position;
-			float a = (90 - float.Parse(arg ?? "0", System.Globalization.CultureInfo.InvariantCulture)) * Mathf.Deg2Rad;
-			if (!down) { wheel.OnPointerUp(new PointerEventData()); return; }
-			wheel.OnPointerDown(new PointerEventData { position = c + new Vector2(0, 100) });
-			wheel.OnDrag(new PointerEventData { position = c + new Vector2((float)System.Math.Cos(a), (float)System.Math.Sin(a)) * 100 });
-		}).transform;
+		wheel.wheel = Editor.Wheel("SteeringWheel", gui.controlGUI3.transform, wheel);
 		input.controlGui = new[] { gui.controlGUI1, gui.controlGUI2, gui.controlGUI3 };
 
 		gui.selectControl = Editor.Ui("SelectControl", canvas);

@@ -492,10 +492,6 @@ namespace UnityEngine
 			invocations.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invocations.Any(i => i.owner == (object)owner && i.method == method);
-		}
 
 		// ---- levels
 

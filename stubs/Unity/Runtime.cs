@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime { get; internal set; }
 		public static float time { get { return (float)Engine.clock; } }
-		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public static class Input
@@ -59,7 +58,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 		/// <summary>Not Unity's: what is saved, for the host's `prefs` command.</summary>
@@ -69,7 +67,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Print("[log] " + message); }
-		public static void LogWarning(object message) { Engine.Print("[warning] " + message); }
 		public static void LogError(object message)
 		{
 			Engine.Errors.Add(message == null ? "null" : message.ToString());
@@ -126,8 +123,6 @@ namespace UnityEngine
 	{
 		static int level = 1;
 		public static void SetQualityLevel(int index) { level = index; }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
-		public static int GetQualityLevel() { return level; }
 	}
 
 	public class Texture : Object { public Texture(string name) { this.name = name; } }
@@ -200,7 +195,6 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController;
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
 	}
 
 	/// <summary>Scene data: radius is how near another collider must come to touch it.</summary>
