@@ -312,6 +312,8 @@ public class GameController2 : MonoBehaviour {
 
 	private void SetStateFreeRide() {
 		gamestate = Gamestate.FreeRide;
+		countdown.StopCoroutine("CountdownCoroutine");
+		countdown.enabled = false;
 		timer.enabled = false;
 		timer.HideTimer();
 		StartCoroutine("DisableMission", 0f);

@@ -35,8 +35,8 @@ public class Skin : MonoBehaviour
 
 	void SetColor()
 	{
-		// Only skin 0 takes the body colour.
-		if(carSkinNum == 0)
+		// Only a body that wears skin 0 takes the body colour (not the taxi or police material).
+		if(carSkinNum == 0 && carSkin == carSkins[0])
 		{
 			GetComponent<ColorSetting>().SetSkinColor();
 		}

@@ -33,16 +33,22 @@ public class FreeRideTests : GameTest
 	public void F1_selected_car_as_simple_taxi_or_police_with_saved_look()
 	{
 		string[] looks = { "Camo", "Taxi", "Police" };
+		Color[] colours = { Color.white, Color.yellow, Color.blue };
 		for (int car = 0; car < 3; car++)
 		{
-			FreeRide(car, null, () => { PlayerPrefs.SetInt(Constants.CAR_SKIN_PREF, 1); PlayerPrefs.SetInt(Constants.CAR_RIMS_PREF, 2); });
+			// Red paint: skin 0 takes it, the taxi and police materials and other skins do not.
+			int skin = car == 0 ? 1 : 0;
+			FreeRide(car, null, () => { PlayerPrefs.SetInt(Constants.CAR_SKIN_PREF, skin); PlayerPrefs.SetInt(Constants.CAR_RIMS_PREF, 2); PlayerPrefs.SetInt(Constants.CAR_COLOR_PREF, 1); });
 			Assert.Contains("[Arrows]", Screen);
 			Assert.StartsWith(looks[car], BodyOf(Car).name);
+			Assert.Equal(colours[car], BodyOf(Car).color);
 			Assert.Equal(car == 1, Find("TaxiSign").activeSelf);
 			Assert.Equal(car == 2, Find("PoliceLights").activeSelf);
 			Assert.Equal(car == 2, Screen.Contains("[Siren]") && Screen.Contains("[Horn]"));
 			Assert.Equal(car == 0, Car.Find("Wheel0/Rims2").gameObject.activeSelf);
 		}
+		FreeRide(0, null, () => PlayerPrefs.SetInt(Constants.CAR_COLOR_PREF, 1));
+		Assert.Equal(Color.red, BodyOf(Car).color);
 	}
 
 	[Fact]
@@ -232,11 +238,14 @@ public class FreeRideTests : GameTest
 		Assert.Contains("Message: \"Mission  Failed\"", Screen);
 		Assert.True(Find("Point1").activeSelf);
 		Apply("Point1");
-		Run("wait 4.5", "key Escape", "click Skip", "wait 0.1");
+		Run("wait 1.5", "key Escape", "click Skip", "wait 0.1");
 		Assert.Contains("Message: \"Mission  Skipped\"", Screen);
 		Assert.True(Find("Point1").activeSelf);
+		// Skipped during its countdown: the next run counts again, runs its timer and frees the car.
 		Apply("Point1");
-		Run("wait 4.5");
+		Run("wait 5");
+		Assert.Contains("Timer: \"0:59\"", Screen);
+		Assert.False(Car.GetComponent<Rigidbody>().isKinematic);
 		for (int i = 0; i < 12 && Find("Gate(Clone)").activeInHierarchy; i++) Run("drive Gate");
 		Run("wait 0.1");
 		Assert.False(Find("Point1").activeSelf);
