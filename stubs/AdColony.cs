@@ -23,8 +23,8 @@ namespace AdColony
 
         // The network's own setting of which zones reward (V4VC); the scene fills it.
         public static List<string> RewardedZones = new List<string>();
-        public static string RewardName = "reward";
-        public static int RewardAmount = 1;
+        const string RewardName = "reward";
+        const int RewardAmount = 1;
 
         static string appId;
         static readonly List<string> zones = new List<string>();

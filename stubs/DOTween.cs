@@ -31,8 +31,6 @@ namespace DG.Tweening
 
         const double Epsilon = 1e-5;
 
-        public bool IsPlaying() { return playing && !finished; }
-
         internal void Begin()
         {
             start = getter();
@@ -152,14 +150,8 @@ namespace DG.Tweening
                 v => target.localEulerAngles = new Vector3(v[0], v[1], v[2]));
         }
 
-        public static Tweener DOFade(this Text target, float endValue, float duration)
-        {
-            return TweenRunner.Add(target, duration, new[] { endValue },
-                () => new[] { target.color.a },
-                v => { Color c = target.color; c.a = v[0]; target.color = c; });
-        }
-
-        public static Tweener DOFade(this Image target, float endValue, float duration)
+        /// <summary>Text and Image fade alike: their colour's alpha.</summary>
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             return TweenRunner.Add(target, duration, new[] { endValue },
                 () => new[] { target.color.a },

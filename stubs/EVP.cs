@@ -6,17 +6,15 @@ namespace EVP
     // Keeps the camera on its target in one of a few views; NextCameraMode cycles them.
     public class VehicleCameraController : MonoBehaviour
     {
-        public static readonly string[] cameraModeNames = { "Follow", "High", "Driver" };
+        static readonly string[] cameraModeNames = { "Follow", "High", "Driver" };
 
         public Transform target;
         public int cameraMode;
 
-        public string CameraModeName { get { return cameraModeNames[cameraMode]; } }
-
         public void NextCameraMode()
         {
             cameraMode = (cameraMode + 1) % cameraModeNames.Length;
-            Engine.Print("[camera] mode " + CameraModeName);
+            Engine.Print("[camera] mode " + cameraModeNames[cameraMode]);
         }
 
         void Update()
@@ -42,21 +40,13 @@ namespace EVP
         }
     }
 
-    // Damage as plain state: InitMeshes readies the car's meshes to take damage, ResetMeshes
-    // puts the original meshes back.
+    // Damage: InitMeshes readies the car's meshes to take damage, ResetMeshes puts the original
+    // meshes back; there are no meshes to deform here.
     public class VehicleDamage : MonoBehaviour
     {
-        public bool meshesInitialized;
+        public void InitMeshes() { }
 
-        public void InitMeshes()
-        {
-            meshesInitialized = true;
-        }
-
-        public void ResetMeshes()
-        {
-            meshesInitialized = false;
-        }
+        public void ResetMeshes() { }
     }
 
     // The player's driving input; the game only switches it on and off.

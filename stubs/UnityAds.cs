@@ -19,7 +19,7 @@ namespace UnityEngine.Advertisements
             Engine.Resetting += () => gameId = null;
         }
 
-        public static bool isInitialized { get { return !string.IsNullOrEmpty(gameId); } }
+        static bool isInitialized { get { return !string.IsNullOrEmpty(gameId); } }
 
         public static void Initialize(string gameId)
         {

@@ -70,7 +70,7 @@ namespace UnityEngine
 			Input.NextFrame();
 			Contacts();
 			foreach (MonoBehaviour mb in Behaviours().ToList())
-				if (!mb.started && mb.awoken && Live(mb) && mb.isActiveAndEnabled) { mb.started = true; StartMethod(mb, "Start"); }
+				if (!mb.started && mb.awoken && Live(mb) && mb.isActiveAndEnabled) { mb.started = true; CallIfFound(mb, "Start"); }
 			foreach (MonoBehaviour mb in Behaviours().ToList())
 				if (mb.started && Live(mb) && mb.isActiveAndEnabled) CallIfFound(mb, "Update");
 			foreach (Invocation inv in invocations.ToList())
@@ -401,8 +401,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		static void StartMethod(MonoBehaviour mb, string name) { CallIfFound(mb, name); }
-
 		internal static void SendMessage(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
 		{
 			bool received = false;
@@ -528,14 +526,6 @@ namespace UnityEngine
 			if (!Alive(pair.Item1) || !Alive(pair.Item2)) return;
 			foreach (MonoBehaviour mb in pair.Item2.gameObject.components.OfType<MonoBehaviour>().ToList())
 				if (Live(mb)) CallIfFound(mb, message, pair.Item1, true);
-		}
-
-		/// <summary>Sends OnBecameVisible / OnBecameInvisible to the scripts beside a renderer.</summary>
-		internal static void VisibilityChanged(Renderer r)
-		{
-			if (r.gameObject.isPrefab) return;
-			foreach (MonoBehaviour mb in r.gameObject.components.OfType<MonoBehaviour>().ToList())
-				if (Live(mb)) CallIfFound(mb, r.isVisible ? "OnBecameVisible" : "OnBecameInvisible");
 		}
 	}
 

@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1f;
 		public static float deltaTime { get; internal set; }
-		public static float time { get { return (float)Engine.clock; } }
 	}
 
 	public static class Input
@@ -23,7 +22,6 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
 
 		internal static void Tap(KeyCode key) { tapped.Add(key); }
 		internal static void NextFrame()
@@ -52,14 +50,11 @@ namespace UnityEngine
 		static readonly SortedDictionary<string, object> values = new SortedDictionary<string, object>(StringComparer.Ordinal);
 
 		public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 		/// <summary>Not Unity's: what is saved, for the host's `prefs` command.</summary>
 		public static IEnumerable<KeyValuePair<string, object>> All { get { return values.ToList(); } }
 	}
@@ -83,7 +78,6 @@ namespace UnityEngine
 		internal static void Clear() { assets.Clear(); }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		/// <summary>A registered asset, or for a Sprite the image Resources/&lt;path&gt;.png shipped with the game.</summary>
 		public static Object Load(string path, Type type)
@@ -103,15 +97,9 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop;
-		public bool isPlaying { get; private set; }
 
-		public void Play()
-		{
-			isPlaying = true;
-			Engine.Print("[sound] " + name + ": " + (clip ? clip.name : "(no clip)"));
-		}
-		public void Stop() { isPlaying = false; }
+		public void Play() { Engine.Print("[sound] " + name + ": " + (clip ? clip.name : "(no clip)")); }
+		public void Stop() { }
 	}
 
 	public class Camera : Behaviour
@@ -154,7 +142,6 @@ namespace UnityEngine
 	{
 		[SerializeField] Material m_Material;
 		Material instance;
-		bool visible = true;
 		public bool enabled = true;
 
 		public Material sharedMaterial { get { return m_Material; } set { m_Material = value; instance = null; } }
@@ -176,12 +163,8 @@ namespace UnityEngine
 			set { sharedMaterial = value; }
 		}
 
-		/// <summary>Set by the host (whether a camera sees it); a change sends OnBecameVisible / Invisible.</summary>
-		public bool isVisible
-		{
-			get { return visible; }
-			set { if (visible == value) return; visible = value; Engine.VisibilityChanged(this); }
-		}
+		/// <summary>Nothing is drawn, so no camera loses sight of it.</summary>
+		public bool isVisible { get { return true; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -217,8 +200,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public static class SceneManager
-	{
-		public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-	}
+	// Only the namespace is named (a using line); levels load through Application.LoadLevel.
+	public static class SceneManager { }
 }
