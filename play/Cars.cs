@@ -4,6 +4,31 @@ using UnityEngine;
 /// <summary>The tuning of a car, shared by the garage and free ride.</summary>
 public static class Cars
 {
+	/// <summary>The body colours; colour 0 is owned.</summary>
+	public static readonly Color[] Palette = { Color.white, Color.red, Color.blue, Color.yellow, Color.black };
+
+	/// <summary>The skins: plain paint (skin 0, takes the body colour), camo and flames.</summary>
+	public static Material[] Skins()
+	{
+		Material[] skins = { Editor.Paint("Paint", Color.white), Editor.Paint("Camo", Color.white), Editor.Paint("Flames", Color.white) };
+		skins[1].mainTexture = new Texture("camo");
+		skins[2].mainTexture = new Texture("flames");
+		return skins;
+	}
+
+	/// <summary>Four wheels "Wheel0".."Wheel3" on the car, each with three rims; the rim sets for Rims.</summary>
+	public static Rims.CarRims[] Wheels(Transform car)
+	{
+		Rims.CarRims[] sets = new Rims.CarRims[3];
+		for (int s = 0; s < 3; s++) sets[s] = new Rims.CarRims { rim = new GameObject[4] };
+		for (int w = 0; w < 4; w++)
+		{
+			GameObject wheel = Editor.Obj("Wheel" + w, car, w % 2 == 0 ? -0.8f : 0.8f, 0.3f, w < 2 ? 1.3f : -1.3f);
+			for (int s = 0; s < 3; s++) sets[s].rim[w] = Editor.Mesh("Rims" + s, wheel.transform, Editor.Paint("Rims" + s, Color.gray)).gameObject;
+		}
+		return sets;
+	}
+
 	/// <summary>Part names per category, in CarPartCategories order; part 0 is the stock one.</summary>
 	public static readonly string[][] Parts =
 	{

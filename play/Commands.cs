@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -39,7 +40,8 @@ public static class Commands
 				Engine.Print(string.Join("\n", PlayerPrefs.All.Select(p => "  " + p.Key + " = " + p.Value)));
 				return true;
 			case "wait":
-				Engine.Wait(float.Parse(arg ?? "1", CultureInfo.InvariantCulture));
+				float? seconds = arg == null ? 1 : Number(arg);
+				if (seconds != null) Engine.Wait(seconds.Value);
 				return !Engine.QuitRequested;
 			case "key":
 				KeyCode key;
@@ -50,7 +52,11 @@ public static class Commands
 			case "click": Click(arg, arg2); break;
 			case "press": Hold(arg, true, arg2); break;
 			case "release": Hold(arg, false, arg2); break;
-			case "tilt": Input.acceleration = new Vector3(float.Parse(arg, CultureInfo.InvariantCulture), 0, 0); break;
+			case "tilt":
+				float? x = Number(arg);
+				if (x == null) return true;
+				Input.acceleration = new Vector3(x.Value, 0, 0);
+				break;
 			case "drive": Drive(arg); break;
 			case "crash": Crash(); break;
 			default: Engine.Print(Help); return true;
@@ -76,11 +82,13 @@ public static class Commands
 		if (toggle && toggle.interactable) { toggle.isOn = !toggle.isOn; return; }
 		if (!button) { Engine.Print("no button " + name + " on screen"); return; }
 		if (!button.interactable) { Engine.Print(name + " is not interactable"); return; }
-		Action<string> withValue;
+		Action<int> withValue;
 		if (Editor.ValueClicks.TryGetValue(button, out withValue))
 		{
+			int value;
 			if (arg == null) Engine.Print(name + " needs a value: click " + name + " ARG");
-			else withValue(arg);
+			else if (!int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out value)) Engine.Print(Help);
+			else Call(() => withValue(value));
 		}
 		else button.onClick.Invoke();
 	}
@@ -88,9 +96,27 @@ public static class Commands
 	static void Hold(string name, bool down, string arg)
 	{
 		GameObject go = FindActive(name ?? "");
-		Action<bool, string> handler;
-		if (go && Editor.Holds.TryGetValue(go, out handler)) handler(down, arg);
-		else Engine.Print("no control " + name + " on screen");
+		Action<bool, float> handler;
+		if (!go || !Editor.Holds.TryGetValue(go, out handler)) { Engine.Print("no control " + name + " on screen"); return; }
+		float? value = arg == null ? 0 : Number(arg);
+		if (value != null) Call(() => handler(down, value.Value));
+	}
+
+	/// <summary>A typed number; one that is not prints the usage line, as an unknown command does.</summary>
+	static float? Number(string text)
+	{
+		float value;
+		if (float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value)) return value;
+		Engine.Print(Help);
+		return null;
+	}
+
+	/// <summary>A handler called as the player's event system calls it: its exception is logged and the game goes on.</summary>
+	static void Call(UnityAction handler)
+	{
+		UnityEvent e = new UnityEvent();
+		e.AddListener(handler);
+		e.Invoke();
 	}
 
 	/// <summary>The car the camera follows.</summary>

@@ -12,9 +12,9 @@ using UnityEngine.UI;
 public static class Editor
 {
 	/// <summary>OnClick lists that pass a value (click NAME ARG).</summary>
-	public static readonly Dictionary<Button, Action<string>> ValueClicks = new Dictionary<Button, Action<string>>();
+	public static readonly Dictionary<Button, Action<int>> ValueClicks = new Dictionary<Button, Action<int>>();
 	/// <summary>Held controls (press / release NAME [ARG]).</summary>
-	public static readonly Dictionary<GameObject, Action<bool, string>> Holds = new Dictionary<GameObject, Action<bool, string>>();
+	public static readonly Dictionary<GameObject, Action<bool, float>> Holds = new Dictionary<GameObject, Action<bool, float>>();
 
 	static Editor()
 	{
@@ -67,7 +67,7 @@ public static class Editor
 	public static Button ValueButton(string name, Transform parent, Action<int> onClick, bool active = true)
 	{
 		Button b = Button(name, parent, null, active);
-		ValueClicks[b] = arg => onClick(int.Parse(arg));
+		ValueClicks[b] = onClick;
 		return b;
 	}
 
@@ -88,21 +88,48 @@ public static class Editor
 	}
 
 	/// <summary>A control the player holds down (its pointer-down / pointer-up triggers).</summary>
-	public static GameObject Hold(string name, Transform parent, Action<bool, string> handler)
+	public static GameObject Hold(string name, Transform parent, Action<bool, float> handler)
 	{
 		GameObject go = Picture(name, parent).gameObject;
 		Holds[go] = handler;
 		return go;
 	}
 
+	/// <summary>
+	/// The controls of both driving scenes: the control-selection buttons (Tilt, Arrows, Wheel) in
+	/// select, and the three closed panels in canvas that InputManager3 switches between (tilt;
+	/// Left / Right; the wheel), which it returns.
+	/// </summary>
+	public static GameObject[] Controls(Transform canvas, GameObject select, InputManager3 input, SteeringWheel wheel)
+	{
+		string[] controls = { "Tilt", "Arrows", "Wheel" };
+		for (int i = 0; i < controls.Length; i++)
+		{
+			int type = i;
+			Button(controls[i], select.transform, () => input.OnBtnControlType(type));
+		}
+		input.controlGui = new[] { Ui("TiltControls", canvas, false), Ui("ButtonControls", canvas, false), Ui("WheelControls", canvas, false) };
+		Hold("Left", input.controlGui[1].transform, (down, value) => input.LeftSteerBtn = down);
+		Hold("Right", input.controlGui[1].transform, (down, value) => input.RightSteerBtn = down);
+		wheel.wheel = Wheel("SteeringWheel", input.controlGui[2].transform, wheel);
+		return input.controlGui;
+	}
+
+	/// <summary>The gas and brake pedals the player holds.</summary>
+	public static void Pedals(Transform parent, InputManager3 input)
+	{
+		Hold("Gas", parent, (down, value) => input.Accelerate = down);
+		Hold("Brake", parent, (down, value) => input.Brake = down);
+	}
+
 	/// <summary>The on-screen steering wheel: `press NAME DEGREES` grabs its top and turns it that far clockwise.</summary>
 	public static RectTransform Wheel(string name, Transform parent, SteeringWheel wheel)
 	{
-		return (RectTransform)Hold(name, parent, (down, arg) =>
+		return (RectTransform)Hold(name, parent, (down, degrees) =>
 		{
 			if (!down) { wheel.OnPointerUp(new PointerEventData()); return; }
 			Vector2 c = wheel.wheel.position;
-			float a = (90 - float.Parse(arg ?? "0", System.Globalization.CultureInfo.InvariantCulture)) * Mathf.Deg2Rad;
+			float a = (90 - degrees) * Mathf.Deg2Rad;
 			wheel.OnPointerDown(new PointerEventData { position = c + new Vector2(0, 100) });
 			wheel.OnDrag(new PointerEventData { position = c + new Vector2((float)System.Math.Cos(a), (float)System.Math.Sin(a)) * 100 });
 		}).transform;

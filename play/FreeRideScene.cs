@@ -1,7 +1,5 @@
-using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using static Editor;
 using Neighbour = CheckpointNeighbour.CpNeighbour;
 
@@ -11,8 +9,6 @@ using Neighbour = CheckpointNeighbour.CpNeighbour;
 /// </summary>
 public static class FreeRideScene
 {
-	static readonly Color[] Palette = { Color.white, Color.red, Color.blue, Color.yellow, Color.black };
-
 	public static void Build()
 	{
 		GameObject main = Obj("MAIN");
@@ -32,17 +28,9 @@ public static class FreeRideScene
 		Material green = Paint("Green", Color.green), yellow = Paint("Yellow", Color.yellow);
 		GameObject car = Obj("Car");
 		car.tag = Constants.PLAYER_TAG;
-		Material[] skins = { Paint("Paint", Color.white), Paint("Camo", Color.white), Paint("Flames", Color.white) };
-		skins[1].mainTexture = new Texture("camo");
-		skins[2].mainTexture = new Texture("flames");
+		Material[] skins = Cars.Skins();
 		MeshRenderer body = Mesh("Body", car.transform, skins[0]);
-		Rims.CarRims[] sets = new Rims.CarRims[3];
-		for (int s = 0; s < 3; s++) sets[s] = new Rims.CarRims { rim = new GameObject[4] };
-		for (int w = 0; w < 4; w++)
-		{
-			GameObject wh = Obj("Wheel" + w, car.transform, w % 2 == 0 ? -0.8f : 0.8f, 0.3f, w < 2 ? 1.3f : -1.3f);
-			for (int s = 0; s < 3; s++) sets[s].rim[w] = Mesh("Rims" + s, wh.transform, Paint("Rims" + s, Color.gray)).gameObject;
-		}
+		Rims.CarRims[] sets = Cars.Wheels(car.transform);
 		GameObject police = Obj("PoliceLights", car.transform);
 		Add<Blinker>(police, b => { b.redBlink = Mesh("Red", police.transform, Paint("Red", Color.red)).gameObject; b.blueBlink = Mesh("Blue", police.transform, Paint("Blue", Color.blue)).gameObject; b.interval = 0.5f; });
 		Add<AudioSource>(police, a => a.clip = new AudioClip("Siren"));
@@ -50,7 +38,7 @@ public static class FreeRideScene
 		Add<CarStuffs>(car, s => { s.taxiSign = taxi; s.police = police; s.horn = new AudioClip("Horn"); s.doorClap = new AudioClip("DoorClap"); s.policeHorn = new[] { new AudioClip("PoliceHorn1"), new AudioClip("PoliceHorn2") }; });
 		Add<Skin>(car, k => { k.carSkins = skins; k.colorableParts = new[] { body.transform }; k.taxiCarMat = Paint("Taxi", Color.yellow); k.policeCarMat = Paint("Police", Color.blue); });
 		Add<Rims>(car, r => r.carRims = sets);
-		ColorSetting paint = Add<ColorSetting>(car, c => { c.simpleCarMat = skins[0]; c.body = body; c.carColors = Palette; c.colorBtns = new Transform[0]; });
+		ColorSetting paint = Add<ColorSetting>(car, c => { c.simpleCarMat = skins[0]; c.body = body; c.carColors = Cars.Palette; c.colorBtns = new Transform[0]; });
 		Lights(car, true);
 		Body(car);
 		Add<EVP.VehicleDamage>(car);
@@ -75,25 +63,12 @@ public static class FreeRideScene
 		input.transmissionGui = Button("Gear", ui, input.ShiftGear, false).gameObject;
 
 		gui.selectControl = Ui("SelectControl", ui);
-		string[] controls = { "Tilt", "Arrows", "Wheel" };
-		for (int i = 0; i < controls.Length; i++)
-		{
-			int type = i;
-			Button(controls[i], gui.selectControl.transform, () => input.OnBtnControlType(type));
-		}
+		GameObject[] panels = Controls(ui, gui.selectControl, input, wheel);
 		Toggle("Manual", gui.selectControl.transform, false, on => input.ManualTransmission = on);
-		gui.controlGUI1 = Ui("TiltControls", ui, false);
-		gui.controlGUI2 = Ui("ButtonControls", ui, false);
-		gui.controlGUI3 = Ui("WheelControls", ui, false);
-		input.controlGui = new[] { gui.controlGUI1, gui.controlGUI2, gui.controlGUI3 };
-		foreach (GameObject panel in input.controlGui)
-		{
-			Hold("Gas", panel.transform, (down, arg) => input.Accelerate = down);
-			Hold("Brake", panel.transform, (down, arg) => input.Brake = down);
-		}
-		Hold("Left", gui.controlGUI2.transform, (down, arg) => input.LeftSteerBtn = down);
-		Hold("Right", gui.controlGUI2.transform, (down, arg) => input.RightSteerBtn = down);
-		wheel.wheel = Wheel("SteeringWheel", gui.controlGUI3.transform, wheel);
+		gui.controlGUI1 = panels[0];
+		gui.controlGUI2 = panels[1];
+		gui.controlGUI3 = panels[2];
+		foreach (GameObject panel in panels) Pedals(panel.transform, input);
 
 		gui.pauseGui = Ui("PauseMenu", ui, false);
 		Button("Continue", gui.pauseGui.transform, game.OnBtnContinue);
@@ -142,7 +117,7 @@ public static class FreeRideScene
 			MeshRenderer b = Mesh("Body", c.transform, Paint(name, Color.white));
 			Lights(c, false);
 			Body(c);
-			Add<ColorSetting>(c, s => { s.body = b; s.simpleCarMat = b.sharedMaterial; s.carColors = Palette; s.colorBtns = new Transform[0]; });
+			Add<ColorSetting>(c, s => { s.body = b; s.simpleCarMat = b.sharedMaterial; s.carColors = Cars.Palette; s.colorBtns = new Transform[0]; });
 			Prefab(c, "Cars/" + name);
 		}
 

@@ -5,9 +5,7 @@ using UnityEngine.UI;
 /// <summary>garage: three cars on a turntable (car 0 owned), their shop (colours, rims, skins, tuning parts), free coins and the coin shop.</summary>
 public static class GarageScene
 {
-	static readonly Color[] Palette = { Color.white, Color.red, Color.blue, Color.yellow, Color.black };
 	static readonly int[] CarPrices = { 0, 800, 3000 }, ColorPrices = { 0, 150, 150, 200, 250 }, RimPrices = { 0, 200, 300 }, SkinPrices = { 0, 300, 400 };
-	static readonly string[] SkinNames = { "Paint", "Camo", "Flames" };
 
 	public static void Build()
 	{
@@ -63,10 +61,7 @@ public static class GarageScene
 
 		Transform turntable = Editor.Obj("Turntable").transform;
 		Editor.Add<EVP.VehicleCameraController>(Editor.Obj("Camera"), c => c.target = turntable);
-		Material[] skinMats = new Material[3];
-		for (int i = 0; i < 3; i++) skinMats[i] = Editor.Paint(SkinNames[i], Color.white);
-		skinMats[1].mainTexture = new Texture("camo");
-		skinMats[2].mainTexture = new Texture("flames");
+		Material[] skinMats = Cars.Skins();
 		for (int i = 0; i < 3; i++)
 		{
 			int n = i;
@@ -74,14 +69,8 @@ public static class GarageScene
 			garage.carList.Add(car);
 			Editor.Add<CarLocked>(car, l => { l.carLocked = n > 0; l.carPrice = CarPrices[n]; l.carIndex = n; });
 			MeshRenderer body = Editor.Mesh("Body", car.transform, skinMats[0]);
-			Rims.CarRims[] sets = new Rims.CarRims[3];
-			for (int s = 0; s < 3; s++) sets[s] = new Rims.CarRims { rim = new GameObject[4] };
-			for (int w = 0; w < 4; w++)
-			{
-				GameObject wheel = Editor.Obj("Wheel" + w, car.transform, w % 2 == 0 ? -0.8f : 0.8f, 0.3f, w < 2 ? 1.3f : -1.3f);
-				for (int s = 0; s < 3; s++) sets[s].rim[w] = Editor.Mesh("Rims" + s, wheel.transform, Editor.Paint("Rims" + s, Color.gray)).gameObject;
-			}
-			ColorSettingGarage paint = Editor.Add<ColorSettingGarage>(car, c => { c.simpleCarMat = skinMats[0]; c.body = body; c.carColors = Palette; c.colorBtns = new Transform[0]; c.btnOpacity = 1; c.t_Button = colors; });
+			Rims.CarRims[] sets = Cars.Wheels(car.transform);
+			ColorSettingGarage paint = Editor.Add<ColorSettingGarage>(car, c => { c.simpleCarMat = skinMats[0]; c.body = body; c.carColors = Cars.Palette; c.colorBtns = new Transform[0]; c.btnOpacity = 1; c.t_Button = colors; });
 			Editor.Add<RimsGarage>(car, r => { r.carRims = sets; r.t_Button = rims; });
 			Editor.Add<SkinGarage>(car, s => { s.carSkins = skinMats; s.colorableParts = new[] { body.transform }; s.t_button = skins; });
 			Cars.Tuning(car.transform, paint, true);

@@ -29,7 +29,6 @@ public static class MenuScene
 			Level level = null;
 			Button b = Editor.LockedButton("Level" + (i + 1), buttons, () => level.OnBtnLevel());
 			int n = i;
-			b.transform.GetChild(0).gameObject.SetActive(n > 0);
 			level = Editor.Add<Level>(b.gameObject, l =>
 			{
 				l.levelName = Scenes.RaceLevels[n];

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -71,8 +70,7 @@ public static class RaceScene
 		gui.messages = Editor.Label("Message", gui.messagesGUI.transform, "", false).gameObject;
 
 		Transform common = (gui.controlGUICommon = Editor.Ui("Controls", canvas)).transform;
-		Editor.Hold("Gas", common, (down, arg) => input.Accelerate = down);
-		Editor.Hold("Brake", common, (down, arg) => input.Brake = down);
+		Editor.Pedals(common, input);
 		Editor.Button("Pause", common, game.SetPause);
 		Editor.Button("Camera", common, game.ChangeCamera);
 		Editor.Button("Reset", common, game.ResetCar);
@@ -81,22 +79,12 @@ public static class RaceScene
 		gui.toggleTcGO = Editor.Toggle("TC", common, true).gameObject;
 		gui.toggleEspGO = Editor.Toggle("ESP", common, true).gameObject;
 
-		gui.controlGUI1 = Editor.Ui("TiltControls", canvas, false);
-		Editor.Label("Hint", gui.controlGUI1.transform, "Tilt to steer");
-		gui.controlGUI2 = Editor.Ui("ButtonControls", canvas, false);
-		Editor.Hold("Left", gui.controlGUI2.transform, (down, arg) => input.LeftSteerBtn = down);
-		Editor.Hold("Right", gui.controlGUI2.transform, (down, arg) => input.RightSteerBtn = down);
-		gui.controlGUI3 = Editor.Ui("WheelControls", canvas, false);
-		wheel.wheel = Editor.Wheel("SteeringWheel", gui.controlGUI3.transform, wheel);
-		input.controlGui = new[] { gui.controlGUI1, gui.controlGUI2, gui.controlGUI3 };
-
 		gui.selectControl = Editor.Ui("SelectControl", canvas);
-		string[] controls = { "Tilt", "Arrows", "Wheel" };
-		for (int i = 0; i < controls.Length; i++)
-		{
-			int type = i;
-			Editor.Button(controls[i], gui.selectControl.transform, () => input.OnBtnControlType(type));
-		}
+		GameObject[] panels = Editor.Controls(canvas, gui.selectControl, input, wheel);
+		gui.controlGUI1 = panels[0];
+		gui.controlGUI2 = panels[1];
+		gui.controlGUI3 = panels[2];
+		Editor.Label("Hint", gui.controlGUI1.transform, "Tilt to steer");
 
 		gui.pauseGUI = Editor.Ui("PausePanel", canvas, false);
 		Editor.Button("Continue", gui.pauseGUI.transform, game.SetPause);
