@@ -78,7 +78,7 @@ public class ColorSetting : MonoBehaviour
 	}
 
 	public void SetMaterial(Material mat)
-	{
+	{ 
 		body.material = mat;
 	}
 

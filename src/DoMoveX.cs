@@ -7,7 +7,6 @@ public class DoMoveX : MonoBehaviour
     public Direction dir;
     public float startDelay = 0f;
     public float speed;
-    public float distance = 1000f;
     private Transform m_Transform;
     private float posX;
 
@@ -20,8 +19,8 @@ public class DoMoveX : MonoBehaviour
 
     void OnEnable()
     {
-        // Slides toward dir: Left comes in from distance to the right, any other dir from the left.
-        m_Transform.position = new Vector3(posX + (dir == Direction.Left ? distance : -distance), m_Transform.position.y, m_Transform.position.z);
+        // Slides toward dir: Left comes in from 1000 to the right, any other dir from the left.
+        m_Transform.position = new Vector3(posX + (dir == Direction.Left ? 1000f : -1000f), m_Transform.position.y, m_Transform.position.z);
         StartCoroutine("Moving");
     }
 

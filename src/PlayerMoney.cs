@@ -41,11 +41,17 @@ public class PlayerMoney : MonoBehaviour
 		string total = GetMoney().ToString();
 		if(guiCtrl)
 		{
-			if(flash) guiCtrl.ShowMoney(total, clr); else guiCtrl.ShowMoney(total);
+			if(flash)
+				guiCtrl.ShowMoney(total, clr);
+			else
+				guiCtrl.ShowMoney(total);
 		}
 		if(garageGuiCtrl)
 		{
-			if(flash) garageGuiCtrl.ShowMoney(total, clr); else garageGuiCtrl.ShowMoney(total);
+			if(flash)
+				garageGuiCtrl.ShowMoney(total, clr);
+			else
+				garageGuiCtrl.ShowMoney(total);
 		}
 	}
 }

@@ -8,8 +8,8 @@ using UnityEngine.EventSystems;
 public class SteeringWheel : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
 {
 	public RectTransform wheel;
-	public float maxAngle = 180f;
-	public float returnSpeed = 360f;
+	private const float maxAngle = 180f;
+	private const float returnSpeed = 360f;
 
 	private float angle;
 	private float pointerAngle;

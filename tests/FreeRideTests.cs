@@ -133,6 +133,9 @@ public class FreeRideTests : GameTest
 		Stop("Service");
 		Assert.Contains("[Action]", Screen);
 		Assert.Equal("Paint", Find("Action").GetComponent<Image>().sprite.name);
+		Stop("StartPoint");
+		Assert.DoesNotContain("[Action]", Screen);
+		Stop("Service");
 		Run("click Action");
 		Assert.False(Car.GetComponent<CarStuffs>().isDamagedCar);
 		Assert.DoesNotContain("[Action]", Screen);
@@ -255,6 +258,11 @@ public class FreeRideTests : GameTest
 	[Fact]
 	public void F11_scenery_lights_and_tuning_parts()
 	{
+		// The menu's buttons slide in from the right and stop where they stand.
+		Start();
+		Assert.True(Find("Buttons").transform.position.x > 500);
+		Run("wait 1");
+		Assert.Equal(0f, Find("Buttons").transform.position.x);
 		FreeRide(0, "Arrows", () => PlayerPrefs.SetString(Constants.INSTALLED_PARTS_PREF + 0, "100000221"));
 		Vector3 dog = Find("Dog").transform.position;
 		Run("wait 1");

@@ -14,7 +14,6 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	protected readonly List<string> Output = new List<string>();
-	protected bool ErrorsExpected;
 
 	protected GameTest()
 	{
@@ -49,6 +48,6 @@ public abstract class GameTest : IDisposable
 	public virtual void Dispose()
 	{
 		Engine.Print = Console.WriteLine;
-		if (!ErrorsExpected) Assert.Empty(Engine.Errors);
+		Assert.Empty(Engine.Errors);
 	}
 }

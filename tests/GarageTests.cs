@@ -68,18 +68,21 @@ public class GarageTests : GameTest
 	[Fact]
 	public void G4_colours_preview_save_and_buy()
 	{
-		Garage(200);
+		Garage(350);
 		Run("click Color1");
 		Assert.Equal(Color.red, Body);
 		Assert.Contains("Price: \"price : 150\"", Screen);
-		Run("click ColorYes");
+		Run("click ColorYes", "click Color2", "click ColorYes");
 		Assert.Equal(50, Pref(Constants.MONEY_PREF));
-		Assert.Equal(1, Pref(Constants.CAR_COLOR_PREF));
+		Assert.Equal(2, Pref(Constants.CAR_COLOR_PREF));
 		Assert.False(Locked("Color1"));
+		// Two spends within the second of a flash: the money label still goes back to its own colour.
+		Run("wait 1.1");
+		Assert.Equal(Color.white, Find("Money").GetComponent<UnityEngine.UI.Text>().color);
 		Run("click Color3", "click ColorYes");
 		Assert.Contains("NoMoneyDlg", Screen);
 		Assert.DoesNotContain("BuyColorDlg", Screen);
-		Assert.Equal(Color.red, Body);
+		Assert.Equal(Color.blue, Body);
 		Run("click NoMoneyOk", "click Color0");
 		Assert.Equal(0, Pref(Constants.CAR_COLOR_PREF));
 		Assert.DoesNotContain("Dlg", Screen);

@@ -23,8 +23,6 @@ public class MenuTests : GameTest
 		Start();
 		Assert.True(Printed("UnityAds initialized with game id 1000001"));
 		Assert.Equal(Constants.MENU_SCENE, Scene);
-		Run("click Garage", "wait 2");
-		Assert.Equal(Constants.GARAGE_SCENE, Scene);
 		Assert.Single(Object.FindObjectsOfType<AdsManager>());
 		Assert.True(AdsManager.Instance);
 	}

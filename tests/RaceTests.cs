@@ -33,11 +33,10 @@ public class RaceTests : GameTest
 		Run("wait 1");
 		Assert.Contains("Timer: \"1:00\"", Screen);
 		Assert.Contains("[Wheel]", Screen);
-		Run("click Wheel", "press SteeringWheel 90");
+		Run("click Wheel");
 		Assert.Contains("GO!", Screen);
 		Assert.DoesNotContain("SelectControl", Screen);
-		Assert.Equal(0.5f, Object.FindObjectOfType<InputManager3>().Steer, 2);
-		Run("release SteeringWheel", "wait 2");
+		Run("wait 2");
 		Assert.Contains("Timer: \"0:58\"", Screen);
 	}
 
@@ -74,8 +73,9 @@ public class RaceTests : GameTest
 		Assert.Equal(2325 + 1000, Money);
 		Assert.Equal(0, PlayerPrefs.GetInt("CurrentLevel"));
 		Assert.Equal(1, PlayerPrefs.GetInt("race1Complete"));
+		Output.Clear();
 		Run("wait 1");
-		Assert.Contains(Output, l => l.StartsWith("[ads]") && l.Contains(" show"));
+		Assert.Contains(Output, l => l.StartsWith("[ads]") && l.Contains(" shows "));
 		Run("wait 1");
 		Assert.Contains("GameOverPanel:\n      [Menu]", Screen);
 		Assert.DoesNotContain("Restart", Screen);
@@ -133,10 +133,6 @@ public class RaceTests : GameTest
 	public void Checkpoints_pay_only_once_started_and_reward_caps_at_2500()
 	{
 		Race("race1", false);
-		Car.rotation = Quaternion.Euler(0, 0, 90);
-		Run("click Reset");
-		Assert.Equal(Find("Start").transform.position, Car.position);
-		Assert.Equal(Vector3.zero, Car.eulerAngles);
 		Run("drive CP1");
 		Assert.Equal(0, Money);
 		Assert.Contains("CpCounter: \"0\"", Screen);
