@@ -477,7 +477,7 @@ namespace UnityEngine
 
 		internal static void StopCoroutines(MonoBehaviour owner, string name)
 		{
-			foreach (Routine r in routines.Where(r => r.owner == (object)owner && (name == null || r.name == name)).ToList()) Finish(r);
+			foreach (Routine r in routines.Where(r => r.owner == (object)owner && r.name == name).ToList()) Finish(r);
 		}
 
 		internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
@@ -487,7 +487,7 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
-			invocations.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
+			invocations.RemoveAll(i => i.owner == (object)owner && i.method == method);
 		}
 
 
