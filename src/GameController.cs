@@ -128,11 +128,12 @@ public class GameController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sets isGameOver so later checkpoints and Escape pauses are ignored, and stops the timer so
-	/// no time-out follows the win; in free ride the saved level stays the same.
+	/// Ignored once the game is over (time out or an earlier finish). Sets isGameOver so later
+	/// checkpoints and Escape pauses are ignored, and stops the timer so no time-out follows the
+	/// win; in free ride the saved level stays the same.
 	/// </summary>
 	public void FinishLineTriggered (string msg) {
-		if(timerStarted) {
+		if(timerStarted && !isGameOver) {
 			DisplayCpCounter(msg);
 			isGameOver = true;
 			timer.enabled = false;

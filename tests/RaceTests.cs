@@ -99,8 +99,11 @@ public class RaceTests : GameTest
 		Assert.DoesNotContain("GameOverPanel", Screen);
 		Run("wait 2");
 		Assert.Contains("GameOverPanel:\n      [Restart]\n      [Menu]", Screen);
-		Run("drive CP1");
+		Run("drive CP1", "drive CP2", "drive CP3", "drive CP4", "drive Finish", "wait 1");
 		Assert.Equal(0, Money);
+		// A finish after the time-out is no win: no reward, no next level, not marked complete.
+		Assert.Contains("Time  is  out", Screen);
+		Assert.False(PlayerPrefs.HasKey("CurrentLevel") || PlayerPrefs.HasKey("race2Complete"));
 		Run("click Restart", "wait 2");
 		Assert.Equal("race2", Scene);
 		Assert.Contains("[Arrows]", Screen);
