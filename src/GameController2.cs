@@ -420,7 +420,8 @@ public class GameController2 : MonoBehaviour {
 		carStuffs.police.SetActive(false);
 		carStuffs.taxiSign.SetActive(false);
 		curCar.GetComponent<Skin>().SetSkin();
-		curCar.GetComponent<Rims>().SetRims(PlayerPrefs.GetInt(Constants.CAR_RIMS_PREF, 0));
+		Rims rims = curCar.GetComponent<Rims>();
+		rims.SetRims(Mathf.Clamp(PlayerPrefs.GetInt(Constants.CAR_RIMS_PREF, 0), 0, rims.carRims.Length - 1));
 		guiCtrl.sirenaBtn.SetActive(false);
 		guiCtrl.hornBtn.SetActive(false);
 	}

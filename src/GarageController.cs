@@ -44,9 +44,9 @@ public class GarageController : MonoBehaviour {
 			shopBtn.SetActive(false);
 			freeBtn.SetActive(true);
 		}
-		currentRims = PlayerPrefs.GetInt(Constants.CAR_RIMS_PREF, 0);
-		currentColor = PlayerPrefs.GetInt(Constants.CAR_COLOR_PREF, 0);
-		currentSkin = PlayerPrefs.GetInt(Constants.CAR_SKIN_PREF, 0);
+		currentRims = Mathf.Clamp(PlayerPrefs.GetInt(Constants.CAR_RIMS_PREF, 0), 0, FindObjectOfType<RimsGarage>().carRims.Length - 1);
+		currentColor = Mathf.Clamp(PlayerPrefs.GetInt(Constants.CAR_COLOR_PREF, 0), 0, FindObjectOfType<ColorSettingGarage>().carColors.Length - 1);
+		currentSkin = Mathf.Clamp(PlayerPrefs.GetInt(Constants.CAR_SKIN_PREF, 0), 0, FindObjectOfType<SkinGarage>().carSkins.Length - 1);
 	}
 	
 	// Update is called once per frame

@@ -15,7 +15,7 @@ public class Rims : MonoBehaviour
 	void Awake()
 	{
 		int rndRimsIndex = PlayerPrefs.GetInt(Constants.CAR_RIMS_PREF, 0);
-		rndRimsIndex = Mathf.Clamp(rndRimsIndex, 0, carRims.Length);
+		rndRimsIndex = Mathf.Clamp(rndRimsIndex, 0, carRims.Length - 1);
 		// Rim set 0 is always marked owned.
 		PlayerPrefs.SetInt("Rims" + 0, 3);
 

@@ -18,7 +18,7 @@ public class Skin : MonoBehaviour
 	void Awake()
 	{
 		carSkinNum = PlayerPrefs.GetInt(Constants.CAR_SKIN_PREF, 0);
-		carSkinNum = Mathf.Clamp(carSkinNum, 0, carSkins.Length);
+		carSkinNum = Mathf.Clamp(carSkinNum, 0, carSkins.Length - 1);
 
 		// Skin 0 is always marked owned.
 		PlayerPrefs.SetInt("Skin" + 0, 3);

@@ -169,8 +169,9 @@ public class GarageTests : GameTest
 	public void Refused_or_unpaid_buys_restore_the_owned_look()
 	{
 		Start();
+		// A saved skin past the last one stands for the last.
 		PlayerPrefs.SetInt("Skin2", 3);
-		PlayerPrefs.SetInt(Constants.CAR_SKIN_PREF, 2);
+		PlayerPrefs.SetInt(Constants.CAR_SKIN_PREF, 3);
 		Load();
 		Run("click Skin1", "click SkinNo");
 		Assert.Equal("flames", Find("Body").GetComponent<Renderer>().sharedMaterial.mainTexture.name);
