@@ -45,7 +45,7 @@ public class ColorSettingGarage : ColorSetting
 
 	void CheckForLockButtons()
 	{
-		for(int i = 0; i < carColors.Length; i++)
+		for(int i = 0; i < t_Button.Length; i++)
 		{
 			if(PlayerPrefs.GetInt("Color" + i, 0) == 3)
 			{

@@ -32,7 +32,8 @@ public class TuningController : MonoBehaviour
 	private int carIndex;
 
 	/// <summary>
-	/// Colour of the first OnBtnColor call, which RestoreColor goes back to. -1 until then.
+	/// Colour of the first OnBtnColor call for the current car, which RestoreColor goes back to. -1
+	/// until then.
 	/// </summary>
 	private int initColor = -1;
 
@@ -121,6 +122,7 @@ public class TuningController : MonoBehaviour
 
 		initComplete = false;
 		curCategoryIndex = -1;
+		initColor = -1;
 		
 		foreach (Transform child in currentCar)
 		{
@@ -246,7 +248,8 @@ public class TuningController : MonoBehaviour
 				
 				// Selects the installed part again so its cell and the installed or price display
 				// match.
-				OnBtnPart(category.installedPartIndex);
+				if(category != null)
+					OnBtnPart(category.installedPartIndex);
 				
 				foreach (CarPartCategory item in usedCarPartCategories)
 				{

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -195,12 +196,32 @@ public class GarageTests : GameTest
 		{
 			PlayerPrefs.SetInt(Constants.LOCKED_PARTS_PREF + car + "01", 1);
 			PlayerPrefs.SetString(Constants.INSTALLED_PARTS_PREF + car, "100000000");
+			PlayerPrefs.SetInt(Constants.CAR_COLOR_PREF + car, 3 + car);
 		}
 		Load();
 		Run("click Part1", "click Next");
 		Assert.True(Find(Constants.carName[1]).transform.Find("BumperFrontSport(Clone)").gameObject.activeSelf);
-		Run("click Part2", "click Prev", "click Exit");
+		// A refused colour on the second car goes back to that car's own colour.
+		Run("click Part2", "click Color2", "click ColorNo", "click Prev", "click Exit");
 		Assert.Equal("100000000", PlayerPrefs.GetString(Constants.INSTALLED_PARTS_PREF + 0));
 		Assert.Equal("100000000", PlayerPrefs.GetString(Constants.INSTALLED_PARTS_PREF + 1));
+		Assert.Equal(4, Pref(Constants.CAR_COLOR_PREF + 1));
+	}
+
+	[Fact]
+	public void Car_without_a_category_or_with_fewer_colour_buttons_opens()
+	{
+		Start();
+		Engine.LoadScene(Constants.GARAGE_SCENE);
+		Transform car = Find(Constants.carName[0]).transform;
+		Object.DestroyImmediate(car.Find("Tuning/Spoiler").gameObject);
+		ColorSettingGarage paint = car.GetComponent<ColorSettingGarage>();
+		paint.t_Button = paint.t_Button.Take(4).ToArray();
+		Engine.Step();
+		Assert.True(Locked("Color3"));
+		Run("click Spoiler");
+		Assert.DoesNotContain("[Part0]", Screen);
+		Run("click Hood");
+		Assert.Contains("[Part0]", Screen);
 	}
 }
