@@ -12,7 +12,8 @@ public class CarStuffs : MonoBehaviour {
 	public bool isDamagedCar;
 
 	public void Horn () {
-		if (!GetComponent<AudioSource>()) {
+		audio = GetComponent<AudioSource>();
+		if (!audio) {
 			audio = gameObject.AddComponent<AudioSource>();
 		}
 		audio.clip = horn;
@@ -20,7 +21,8 @@ public class CarStuffs : MonoBehaviour {
 	}
 
 	public void PoliceHorn() {
-		if (!GetComponent<AudioSource>()) {
+		audio = GetComponent<AudioSource>();
+		if (!audio) {
 			audio = gameObject.AddComponent<AudioSource>();
 		}
 		// Advances before playing, so the first call plays policeHorn[1], not [0]; the index wraps
@@ -38,7 +40,8 @@ public class CarStuffs : MonoBehaviour {
 	}
 
 	public void DoorClap () {
-		if (!GetComponent<AudioSource>()) {
+		audio = GetComponent<AudioSource>();
+		if (!audio) {
 			audio = gameObject.AddComponent<AudioSource>();
 		}
 		audio.clip = doorClap;

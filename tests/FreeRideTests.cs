@@ -114,6 +114,8 @@ public class FreeRideTests : GameTest
 	public void F4_horn_siren_camera_and_reset_once_a_second()
 	{
 		FreeRide(2);
+		// A car that already carries an AudioSource plays through it.
+		Car.gameObject.AddComponent<AudioSource>();
 		Run("click Horn", "click Siren", "wait 0.6");
 		bool red = Find("Red").activeSelf;
 		Assert.True(Printed("Car: PoliceHorn2") && Printed("PoliceLights: Siren"));
