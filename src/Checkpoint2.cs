@@ -24,28 +24,28 @@ public class Checkpoint2 : MonoBehaviour
         switch (dir)
         {
             case Direction.Left:
-                transform.rotation = Quaternion.Euler(new Vector3(transform.rotation.x, 0, transform.rotation.y));
+                transform.rotation = Quaternion.Euler(new Vector3(transform.eulerAngles.x, 0, transform.eulerAngles.z));
                 signR1.SetActive(false);
                 signL1.SetActive(true);
                 signR2.SetActive(false);
                 signL2.SetActive(true);
                 break;
             case Direction.Right:
-                transform.rotation = Quaternion.Euler(new Vector3(transform.rotation.x, 0, transform.rotation.y));
+                transform.rotation = Quaternion.Euler(new Vector3(transform.eulerAngles.x, 0, transform.eulerAngles.z));
                 signR1.SetActive(true);
                 signL1.SetActive(false);
                 signR2.SetActive(true);
                 signL2.SetActive(false);
                 break;
             case Direction.Up:
-                transform.rotation = Quaternion.Euler(new Vector3(transform.rotation.x, -90, transform.rotation.y));
+                transform.rotation = Quaternion.Euler(new Vector3(transform.eulerAngles.x, -90, transform.eulerAngles.z));
                 signR1.SetActive(true);
                 signL1.SetActive(false);
                 signR2.SetActive(true);
                 signL2.SetActive(false);
                 break;
             case Direction.Down:
-                transform.rotation = Quaternion.Euler(new Vector3(transform.rotation.x, 90, transform.rotation.y));
+                transform.rotation = Quaternion.Euler(new Vector3(transform.eulerAngles.x, 90, transform.eulerAngles.z));
                 signR1.SetActive(true);
                 signL1.SetActive(false);
                 signR2.SetActive(true);

@@ -115,6 +115,7 @@ public class GUIController : MonoBehaviour
     public void PlayerReward(string message)
     {
         messagesTxt.text = message;
+        StopCoroutine("ShowAndHide");
         StartCoroutine("ShowAndHide");
     }
 

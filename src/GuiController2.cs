@@ -45,6 +45,10 @@ public class GuiController2 : MonoBehaviour {
 	}
 
 	public void ShowMessage(string msg) {
+		// A newer message replaces the one showing, fading or not.
+		StopCoroutine("ShowMessageCoroutine");
+		message.DOKill();
+		message.DOFade(1, 0);
 		StartCoroutine("ShowMessageCoroutine", msg);
 	}
 

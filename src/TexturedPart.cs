@@ -11,14 +11,15 @@ public class TexturedPart : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The same texture becomes both the main map and _EmissionMap. Deselecting leaves it in place.
+	/// The tuning texture becomes the main map and the illumination texture the _EmissionMap.
+	/// Deselecting leaves them in place.
 	/// </summary>
 	void OnBtnPart (bool selected) 
 	{
 		if(selected)
 		{
 			texturingModel.GetComponent<Renderer>().material.mainTexture = tuningTexture;
-			texturingModel.GetComponent<Renderer>().material.SetTexture("_EmissionMap", tuningTexture);
+			texturingModel.GetComponent<Renderer>().material.SetTexture("_EmissionMap", tuningIlluminTexture);
 		}
 	}
 }

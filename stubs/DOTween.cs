@@ -187,6 +187,14 @@ namespace DG.Tweening
             return n;
         }
 
+        // Stops every live tween of this object where it stands; returns how many.
+        public static int DOKill(this Component target)
+        {
+            int n = 0;
+            foreach (Tween t in TweenRunner.Of(target)) { t.finished = true; n++; }
+            return n;
+        }
+
         static float[] V3(Vector3 v) { return new[] { v.x, v.y, v.z }; }
     }
 
