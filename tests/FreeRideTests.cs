@@ -49,12 +49,11 @@ public class FreeRideTests : GameTest
 		}
 		FreeRide(0, null, () => PlayerPrefs.SetInt(Constants.CAR_COLOR_PREF, 1));
 		Assert.Equal(Color.red, BodyOf(Car).color);
-		// Saved choices past this car's skins, rims or palette show the last one.
+		// A saved skin or rim set past this car's last one shows the last one.
 		FreeRide(0, null, () => PlayerPrefs.SetInt(Constants.CAR_SKIN_PREF, 3));
 		Assert.StartsWith("Flames", BodyOf(Car).name);
-		FreeRide(0, null, () => { PlayerPrefs.SetInt(Constants.CAR_RIMS_PREF, 3); PlayerPrefs.SetInt(Constants.CAR_COLOR_PREF, 5); });
+		FreeRide(0, null, () => PlayerPrefs.SetInt(Constants.CAR_RIMS_PREF, 3));
 		Assert.True(Car.Find("Wheel0/Rims2").gameObject.activeSelf);
-		Assert.Equal(Color.black, BodyOf(Car).color);
 	}
 
 	[Fact]

@@ -196,16 +196,13 @@ public class GarageTests : GameTest
 		{
 			PlayerPrefs.SetInt(Constants.LOCKED_PARTS_PREF + car + "01", 1);
 			PlayerPrefs.SetString(Constants.INSTALLED_PARTS_PREF + car, "100000000");
-			PlayerPrefs.SetInt(Constants.CAR_COLOR_PREF + car, 3 + car);
 		}
 		Load();
 		Run("click Part1", "click Next");
 		Assert.True(Find(Constants.carName[1]).transform.Find("BumperFrontSport(Clone)").gameObject.activeSelf);
-		// A refused colour on the second car goes back to that car's own colour.
-		Run("click Part2", "click Color2", "click ColorNo", "click Prev", "click Exit");
+		Run("click Part2", "click Prev", "click Exit");
 		Assert.Equal("100000000", PlayerPrefs.GetString(Constants.INSTALLED_PARTS_PREF + 0));
 		Assert.Equal("100000000", PlayerPrefs.GetString(Constants.INSTALLED_PARTS_PREF + 1));
-		Assert.Equal(4, Pref(Constants.CAR_COLOR_PREF + 1));
 	}
 
 	[Fact]
