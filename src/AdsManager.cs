@@ -182,7 +182,7 @@ public class AdsManager : MonoBehaviour
         }
 
         // The first interstitial is allowed 9 s after start; later gaps use delayBetweenAds.
-        timeToShowAdsDelay = 5 + 4;
+        timeToShowAdsDelay = 9;
 
         if (autoLoadNextScene)
         {

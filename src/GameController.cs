@@ -201,7 +201,7 @@ public class GameController : MonoBehaviour {
 		guiCtrl.Pause(isPause);
 		// A tiny non-zero timeScale stands in for a full stop.
 		if(isPause)
-			Time.timeScale = 0.000000001f;
+			Time.timeScale = Constants.FREEZE_TIME;
 		else
 			Time.timeScale = 1;
 	}
