@@ -129,7 +129,7 @@ public class GUIController : MonoBehaviour
     public void ShowFloatingMessage(string msg)
     {
         GameObject _floatingText =
-            (GameObject) Instantiate(floatingMessages, Vector3.zero, Quaternion.identity);
+            Instantiate(floatingMessages, Vector3.zero, Quaternion.identity);
         // false keeps the prefab's local layout rather than its world position; each call adds
         // another instance under messagesGUI.
         _floatingText.transform.SetParent(messagesGUI.transform, false);
@@ -139,7 +139,7 @@ public class GUIController : MonoBehaviour
     public void ShowExpandingMessage(string msg)
     {
         GameObject _floatingText =
-            (GameObject) Instantiate(expandingMessages, Vector3.zero, Quaternion.identity);
+            Instantiate(expandingMessages, Vector3.zero, Quaternion.identity);
         _floatingText.transform.SetParent(messagesGUI.transform, false);
         _floatingText.GetComponent<Text>().text = msg;
     }

@@ -157,7 +157,7 @@ public class GarageController : MonoBehaviour {
 		if (carLock.carLocked) {
 			// Unlock flags are stored per car index, for example OPEN_CAR_PREF + "2" for car 2; a
 			// value of 0 or a missing key keeps it locked.
-			int val = PlayerPrefs.GetInt(Constants.OPEN_CAR_PREF + string.Empty + curCarIndex, 0);
+			int val = PlayerPrefs.GetInt(Constants.OPEN_CAR_PREF + curCarIndex, 0);
 			carLock.carLocked = (val == 0);
 		}
 		if (carLock.carLocked) {
@@ -173,7 +173,7 @@ public class GarageController : MonoBehaviour {
 		// Money is taken with a negative amount, and the car is unlocked in prefs before it is
 		// redrawn.
 		money.AddMoney(-price, false);
-		PlayerPrefs.SetInt(Constants.OPEN_CAR_PREF + string.Empty + curCarIndex, 1);
+		PlayerPrefs.SetInt(Constants.OPEN_CAR_PREF + curCarIndex, 1);
 		carList[curCarIndex].GetComponent<CarLocked>().carLocked = false;
 		ShowCar(curCarIndex);
 		selCarIndex = curCarIndex;

@@ -59,7 +59,7 @@ public class Mission : MonoBehaviour
     
     protected void InstantiateCarPointGO()
     {
-        carPointGO = Instantiate(carPointPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        carPointGO = Instantiate(carPointPrefab, Vector3.zero, Quaternion.identity);
     }
     
     protected void SetCarPointTransform(Transform point)

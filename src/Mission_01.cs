@@ -55,7 +55,7 @@ public class Mission_01 : Mission
     
     private void BuildTrack()
     {
-        CheckpointNeighbour cp = (curCheckpoints[curCheckpointNum]).GetComponent<CheckpointNeighbour>();
+        CheckpointNeighbour cp = curCheckpoints[curCheckpointNum].GetComponent<CheckpointNeighbour>();
         List<CheckpointNeighbour.CpNeighbour> neighbours = new List<CheckpointNeighbour.CpNeighbour>();
         
         foreach(CheckpointNeighbour.CpNeighbour cpn in cp.cpNeighbour)

@@ -49,7 +49,7 @@ public class ReplaceablePart : MonoBehaviour
 				installedPart.gameObject.SetActive (true);
 			}else 
 			{
-				installedPart = (Transform)Instantiate (tuningPart, mountPoint.position, mountPoint.rotation);
+				installedPart = Instantiate (tuningPart, mountPoint.position, mountPoint.rotation);
 				installedPart.SetParent (chassis); 
 				// Layer 9 goes on the part and its direct children only. Deeper descendants keep
 				// their layer.
