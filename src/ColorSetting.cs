@@ -26,11 +26,11 @@ public class ColorSetting : MonoBehaviour
 
 	void Awake()
 	{
-		int rndColorIndex = PlayerPrefs.GetInt(Constants.CAR_COLOR_PREF, 0);
-		rndColorIndex = Mathf.Clamp(rndColorIndex, 0 , carColors.Length - 1);
+		int colorIndex = PlayerPrefs.GetInt(Constants.CAR_COLOR_PREF, 0);
+		colorIndex = Mathf.Clamp(colorIndex, 0 , carColors.Length - 1);
 		// Colour 0 is always marked owned.
 		PlayerPrefs.SetInt("Color" + 0, 3);
-		carColor = carColors[rndColorIndex];
+		carColor = carColors[colorIndex];
 	}
 
 	protected virtual void Start()

@@ -14,8 +14,8 @@ public class Rims : MonoBehaviour
 
 	void Awake()
 	{
-		int rndRimsIndex = PlayerPrefs.GetInt(Constants.CAR_RIMS_PREF, 0);
-		rndRimsIndex = Mathf.Clamp(rndRimsIndex, 0, carRims.Length - 1);
+		int rimsIndex = PlayerPrefs.GetInt(Constants.CAR_RIMS_PREF, 0);
+		rimsIndex = Mathf.Clamp(rimsIndex, 0, carRims.Length - 1);
 		// Rim set 0 is always marked owned.
 		PlayerPrefs.SetInt("Rims" + 0, 3);
 
@@ -27,7 +27,7 @@ public class Rims : MonoBehaviour
 		}
 
 		//active only chosen
-		foreach(GameObject rim in carRims[rndRimsIndex].rim)
+		foreach(GameObject rim in carRims[rimsIndex].rim)
 			rim.SetActive(true);
 	}
 
